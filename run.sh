@@ -1,0 +1,24 @@
+#!/usr/bin/env bash
+# ./run.sh test    builds the library and the tests, and runs the tests
+# The library and the tests run under mono, inside xvfb-run, since the library shows its failures
+# in Windows Forms message boxes.
+set -euo pipefail
+cd "$(dirname "$0")"
+
+dotnet build tests -nologo -v q
+
+work=$(mktemp -d)
+trap 'rm -rf "$work"' EXIT
+
+case "${1:-test}" in
+  test)
+    packages=$(dotnet nuget locals global-packages --list | sed 's/^global-packages: //')
+    status=0
+    timeout 1800 xvfb-run -a mono "$packages/xunit.runner.console/2.9.3/tools/net48/xunit.console.exe" \
+      tests/bin/Debug/net48/CDSuite.Tests.dll -noshadow | tee "$work/out" || status=$?
+    summary=$(grep -o 'Total: [0-9]*, Errors: [0-9]*, Failed: [0-9]*, Skipped: [0-9]*' "$work/out" || true)
+    read -r total errors failed skipped <<< "$(echo "$summary" | tr -dc '0-9 ' | tr -s ' ')"
+    echo "$((${total:-0} - ${errors:-0} - ${failed:-0} - ${skipped:-0})) passed, $((${errors:-0} + ${failed:-0})) failed"
+    [ -n "$summary" ] && [ "$status" -eq 0 ] && [ "${failed:-1}" -eq 0 ] && [ "${errors:-1}" -eq 0 ]
+    ;;
+esac
