@@ -1,14 +1,21 @@
 #!/usr/bin/env bash
-# ./run.sh test    builds the library and the tests, and runs the tests
-# The library and the tests run under mono, inside xvfb-run, since the library shows its failures
-# in Windows Forms message boxes.
+# ./run.sh test    builds everything and runs the tests
+# It starts the SQL Server stand-in (stubs/SqlServerStandIn) with the schema src/CDSuite.sql on a
+# free loopback port, hands its connection string to the run in CDS_MSSQL_CONNECTION, and stops it
+# when done. The library and the tests run under mono, inside xvfb-run, since the library shows its
+# failures in Windows Forms message boxes.
 set -euo pipefail
 cd "$(dirname "$0")"
 
+dotnet build stubs/SqlServerStandIn -nologo -v q
 dotnet build tests -nologo -v q
 
 work=$(mktemp -d)
-trap 'rm -rf "$work"' EXIT
+dotnet stubs/SqlServerStandIn/bin/Debug/net10.0/SqlServerStandIn.dll "$work/port" src/CDSuite.sql &
+standin=$!
+trap 'kill $standin 2>/dev/null; rm -rf "$work"' EXIT
+for _ in $(seq 300); do [ -s "$work/port" ] && break; sleep 0.1; done
+export CDS_MSSQL_CONNECTION="Data Source=127.0.0.1,$(cat "$work/port");Initial Catalog=CDSuite;User ID=cds;Password=cds"
 
 case "${1:-test}" in
   test)
