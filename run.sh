@@ -21,7 +21,7 @@ case "${1:-test}" in
   test)
     packages=$(dotnet nuget locals global-packages --list | sed 's/^global-packages: //')
     status=0
-    timeout 1800 xvfb-run -a mono "$packages/xunit.runner.console/2.9.3/tools/net48/xunit.console.exe" \
+    timeout 600 xvfb-run -a mono "$packages/xunit.runner.console/2.9.3/tools/net48/xunit.console.exe" \
       tests/bin/Debug/net48/CDSuite.Tests.dll -noshadow | tee "$work/out" || status=$?
     summary=$(grep -o 'Total: [0-9]*, Errors: [0-9]*, Failed: [0-9]*, Skipped: [0-9]*' "$work/out" || true)
     read -r total errors failed skipped <<< "$(echo "$summary" | tr -dc '0-9 ' | tr -s ' ')"

@@ -24,11 +24,11 @@ namespace SolvoRio.IXNEDEX.CDSuite
                 bool booSTDRunSQL = false;
                 string strSQL = "";
 
-                // The header table is joined to itself on job number, keeping only jobs that also
-                // have a type '1' row, so a job with several type '1' rows appears once per such
-                // row.
+                // The header table is joined to the trader table on job number, keeping only jobs
+                // that have a type '1' (local) trader, so a job with several type '1' rows appears
+                // once per such row.
                 strSQL = "Select * from " + TableName.CD1Table.JobHeader
-                      + " as H inner join " + TableName.CD1Table.JobHeader
+                      + " as H inner join " + TableName.CD1Table.JobTrader
                       + " as T on h.job_no = t.job_no and t.type = '1'";
 
                 // The result is stored in the record listing table of the dataset, and the caller
@@ -48,9 +48,9 @@ namespace SolvoRio.IXNEDEX.CDSuite
                 bool booSTDRunSQL = false;
                 string strSQL = "";
 
-                // Rows with type '2' go to the overseas trader table; type '1' rows are loaded
-                // separately as local traders.
-                strSQL = "SELECT * FROM " + TableName.CD1Table.JobHeader + " WHERE TYPE = '2'";
+                // Trader rows with type '2' go to the overseas trader table; type '1' rows are
+                // loaded separately as local traders.
+                strSQL = "SELECT * FROM " + TableName.CD1Table.JobTrader + " WHERE TYPE = '2'";
 
                 booSTDRunSQL = DBConnect.GetTableRecords(TableName.StdTable.OverseaTrader, strSQL, ref DBDataset);
                 return booSTDRunSQL;
@@ -67,8 +67,8 @@ namespace SolvoRio.IXNEDEX.CDSuite
                 bool booSTDRunSQL = false;
                 string strSQL = "";
 
-                // Same header table as the overseas query, filtered on type '1' instead.
-                strSQL = "SELECT * FROM " + TableName.CD1Table.JobHeader + " WHERE TYPE = '1'";
+                // Same trader table as the overseas query, filtered on type '1' instead.
+                strSQL = "SELECT * FROM " + TableName.CD1Table.JobTrader + " WHERE TYPE = '1'";
 
                 booSTDRunSQL = DBConnect.GetTableRecords(TableName.StdTable.LocalTrader, strSQL, ref DBDataset);
                 return booSTDRunSQL;

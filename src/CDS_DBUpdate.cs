@@ -107,10 +107,11 @@ namespace SolvoRio.IXNEDEX.CDSuite
 				}
 				else
 				{
-					// The lookup here uses only job and branch, so the first partner row of that
-					// job is overwritten, whatever its type.
+					// The lookup uses job, branch and partner type, as the update and delete key
+					// on the type.
 					searchKey =  "Job_No ='" + PartnersFields.Job_No.Trim().ToString () + "'" 
-						      + " and " + " BranchID ='" + PartnersFields.BranchID.Trim() + "'";
+						      + " and " + " BranchID ='" + PartnersFields.BranchID.Trim() + "'"
+						      + " and " + " Type ='" + PartnersFields.BP_Type + "'";
 	    
 					DataRow[] dr = DBDataset.Tables[DBTableName].Select (searchKey);					
 					if(dr.Length > 0)

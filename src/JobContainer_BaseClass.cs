@@ -178,13 +178,12 @@ namespace SolvoRio.IXNEDEX.CDSuite
                     }
                 }
 
-                // The return value is ignored here as well. Status becomes true whenever no
-                // exception escapes.
                 if (!UpdateAdapter_DBType(DBTableName))
                 {
                     Status = false;
                 }
-                Status = true;
+                else
+                    Status = true;
             }
 
             catch (Exception ex)

@@ -183,13 +183,12 @@ namespace SolvoRio.IXNEDEX.CDSuite
                     }
                 }
 
-                // Whatever the adapter returns, the method returns true unless an exception
-                // reaches this catch.
                 if (!UpdateAdapter_DBType(DBTableName))
                 {
                     Status = false;
                 }
-                Status = true;
+                else
+                    Status = true;
             }
             catch (Exception ex)
             {

@@ -107,8 +107,7 @@ namespace SolvoRio.IXNEDEX.CDSuite
         #region "Structure Tablerow to FieldName"
 
         /// <summary>
-        /// Copies a row into the structure. Org_Type is not read here, so it always comes back
-        /// empty even when the row holds a value.
+        /// Copies a row into the structure.
         /// </summary>
         private FieldName Update_FieldName(DataRow dr)
         {
@@ -126,6 +125,7 @@ namespace SolvoRio.IXNEDEX.CDSuite
             JobTrader_Info.Address3 = dr["Address3"].ToString().Trim();
             JobTrader_Info.ROC_No = dr["ROC_No"].ToString().Trim();
             JobTrader_Info.Agent_Code = dr["Agent_Code"].ToString().Trim();
+            JobTrader_Info.Org_Type = dr["Org_Type"].ToString().Trim();
 
             return JobTrader_Info;
         }
@@ -203,11 +203,10 @@ namespace SolvoRio.IXNEDEX.CDSuite
                 else
                 {
                    
-                    // The edit lookup filters on Job_No and BranchID only, not on Type. When one
-                    // job has several parties, the first row found is overwritten, whatever its
-                    // type.
+                    // The edit lookup filters on Job_No, BranchID and Type, as the update and
+                    // delete key on the type.
                     strFilter = "Job_No ='" + CDSKey.Job_No.Trim().ToString()
-                        + "' and  BranchID ='" + CDSKey.BranchID.Trim() + "'";
+                        + "' and  BranchID ='" + CDSKey.BranchID.Trim() + "' and  Type ='" + CDSKey.Type + "'";
 
                     DataRow[] Records = DBDataset.Tables[DBTableName].Select(strFilter);
 
@@ -223,14 +222,12 @@ namespace SolvoRio.IXNEDEX.CDSuite
                         DBDataset.Tables[DBTableName].Rows.Add(dr);
                     }
                 }
-                // The adapter result is ignored, because Status is set to true on the next line
-                // either way. A failed database update still returns true once its own message has
-                // been shown.
                 if (!Update_DBAdapterType(DBTableName))
                 {
                     Status = false;
                 }
-                Status = true;
+                else
+                    Status = true;
             }
             catch (Exception ex)
             {

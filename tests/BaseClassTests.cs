@@ -15,14 +15,6 @@ namespace CDSuite.Tests
     /// </summary>
     public class BaseClassTests
     {
-        static BaseClassTests()
-        {
-            Database.Execute("CREATE TABLE TestJobHeader (BranchID char(5), Job_No char(10), Open_Date datetime, Trx_Type char(4))");
-            Database.Execute("CREATE TABLE TestWarehouse (BranchID char(5), Job_No char(10), Code char(6), Name char(35), Register_Date datetime)");
-            Database.Execute("CREATE TABLE TestDeclType (BranchID char(5), Job_No char(10), With_GE char(1), GE_RefNo char(20))");
-            Database.Execute("CREATE TABLE CD9CargoDetails (BranchID char(5), Job_No char(10), Invoice_No char(20), Invoice_Value decimal(14,2), Incoterm char(3))");
-        }
-
         public static Appl_MainKey Key(string table, string jobNo)
         {
             return new Appl_MainKey { BranchID = "B1", Job_No = jobNo, TableName = table, EntryMode = "NEW" };

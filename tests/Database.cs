@@ -19,6 +19,11 @@ namespace CDSuite.Tests
         {
             DBPara.DBType = "MSSQL";
             DBPara.MSSQLConnectionString = Environment.GetEnvironmentVariable("CDS_MSSQL_CONNECTION");
+            // The tables of the subclasses in BaseClassTests.
+            Execute("CREATE TABLE TestJobHeader (BranchID char(5), Job_No char(10), Open_Date datetime, Trx_Type char(4))");
+            Execute("CREATE TABLE TestWarehouse (BranchID char(5), Job_No char(10), Code char(6), Name char(35), Register_Date datetime)");
+            Execute("CREATE TABLE TestDeclType (BranchID char(5), Job_No char(10), With_GE char(1), GE_RefNo char(20))");
+            Execute("CREATE TABLE CD9CargoDetails (BranchID char(5), Job_No char(10), Invoice_No char(20), Invoice_Value decimal(14,2), Incoterm char(3))");
         }
 
         public static DBMethods Access()

@@ -628,16 +628,15 @@ namespace SolvoRio.IXNEDEX.CDSuite.DBUpdate
 					}			
 				}
                 
-                // The failure message for the adapter is shown inside this call. The value it
-                // returns is overwritten just below, so this method reports true whenever no
-                // exception escapes to this level.
+                // The failure message for the adapter is shown inside this call, which then
+                // returns false.
                 RunResult = UpdateBPType_CargoItemsDetails(DBTableName);
 				if (!RunResult)
 				{
 					RunResult = false;
 				}		
-                
-				RunResult = true;
+				else
+					RunResult = true;
 
 			}
 			catch (Exception MI) 
