@@ -1,14 +1,16 @@
 #!/usr/bin/env bash
-# ./run.sh test    builds everything and runs the tests
-# It starts the SQL Server stand-in (stubs/SqlServerStandIn) with the schema src/CDSuite.sql on a
+# ./run.sh test                 builds everything and runs the tests
+# ./run.sh example [ARGS...]    builds everything and runs the example program with ARGS
+# Both start the SQL Server stand-in (stubs/SqlServerStandIn) with the schema src/CDSuite.sql on a
 # free loopback port, hands its connection string to the run in CDS_MSSQL_CONNECTION, and stops it
-# when done. The library and the tests run under mono, inside xvfb-run, since the library shows its
+# when done. The library, the tests and the example run under mono, inside xvfb-run, since the library shows its
 # failures in Windows Forms message boxes.
 set -euo pipefail
 cd "$(dirname "$0")"
 
-dotnet build stubs/SqlServerStandIn -nologo -v q
-dotnet build tests -nologo -v q
+dotnet build stubs/SqlServerStandIn -nologo -v q -clp:NoSummary
+dotnet build tests -nologo -v q -clp:NoSummary
+dotnet build example -nologo -v q -clp:NoSummary
 
 work=$(mktemp -d)
 dotnet stubs/SqlServerStandIn/bin/Debug/net10.0/SqlServerStandIn.dll "$work/port" src/CDSuite.sql &
@@ -18,6 +20,10 @@ for _ in $(seq 300); do [ -s "$work/port" ] && break; sleep 0.1; done
 export CDS_MSSQL_CONNECTION="Data Source=127.0.0.1,$(cat "$work/port");Initial Catalog=CDSuite;User ID=cds;Password=cds"
 
 case "${1:-test}" in
+  example)
+    shift
+    timeout 300 xvfb-run -a mono example/bin/Debug/net48/CDSuite.Example.exe "$@"
+    ;;
   test)
     packages=$(dotnet nuget locals global-packages --list | sed 's/^global-packages: //')
     status=0
