@@ -422,7 +422,7 @@ namespace SolvoRio.IXNEDEX.CDSuite
 
             try
             {
-               
+                SetMSSQL_String();
                 SetSQLCommand_DBAdapter(DBTableName);
 
                 switch (DBPara.DBType)

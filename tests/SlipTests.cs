@@ -88,6 +88,25 @@ namespace CDSuite.Tests
         }
 
         [Fact]
+        public void TraderDeleteAfterAnotherTableIsSavedDeletesTheTrader()
+        {
+            DataSet ds = Database.Load("CD1JobTrader", "CD1SDocuments");
+            Assert.True(new JobTrader_BaseClass().SaveRecord_DBAdapter(TraderKey("TD01", "NEW", "2"), ref ds, Database.Access(), Trader("TD01", "2", "SUPPLIER")));
+            var documents = new JobSDocument_BaseClass();
+            JobSDocument_BaseClass.FieldName document = documents.Init_FieldName();
+            document.Job_No = "TD01";
+            Assert.True(documents.SaveRecord_DBAdapter(BaseClassTests.Key("CD1SDocuments", "TD01"), ref ds, Database.Access(), document));
+            ds.Tables["CD1JobTrader"].Select("Job_No = 'TD01'").Single().Delete();
+            bool deleted = false;
+
+            var boxes = Database.ClosingBoxes(() => deleted = new JobTrader_BaseClass().DeleteRecords(ds, Database.Access(), "CD1JobTrader"));
+
+            Assert.Empty(boxes);
+            Assert.True(deleted);
+            Assert.Empty(Database.Rows("CD1JobTrader", "TD01"));
+        }
+
+        [Fact]
         public void SecondPartyOfAJobSavedInEditModeKeepsTheFirst()
         {
             var traders = new JobTrader_BaseClass();
