@@ -14,6 +14,7 @@ namespace CDSuite.Tests
         [InlineData("CIF", false, false, "CIF", 1950, 40, 10, 2000, 2013)]
         [InlineData("CIF", true, true, "CIF", 1880, 100, 20, 2000, 2013)]
         [InlineData("CIF", true, true, "FOB", 2000 - 100 - 1900.0 / 101, 100, 1900.0 / 101, 2000, 2013)]
+        [InlineData("CIF", true, true, "CFR", 2000 - 100 - 2000.0 / 101, 100, 2000.0 / 101, 2000, 2013)]
         [InlineData("CFR", false, true, "CFR", 1960, 40, 20, 2020, 2033)]
         [InlineData("CNF", false, false, "CIF", 1960, 40, 10, 2010, 2023)]
         [InlineData("CNI", true, false, "CIF", 1990, 100, 10, 2100, 2113)]

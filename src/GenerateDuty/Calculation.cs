@@ -254,7 +254,9 @@ namespace SolvoRio.IXNEDEX.CDSuite.GenerateDuty
                             value = Insurance_Charges * (WorkFOB + WorkFRT) / 100;
                             break;
                         case "CIF":
-                            value = Insurance_Charges * (WorkCIF) / 100;
+                            // The CIF invoice already holds the insurance, so the same inclusive
+                            // form as above: rate 1 on 1010 gives 10.
+                            value = Insurance_Charges * WorkCIF / (100 + Insurance_Charges);
                             break;
                         case "CFR": case "CNF":
                             value = Insurance_Charges * WorkCIF / 100;
