@@ -28,12 +28,27 @@ namespace CDSuite.Tests
             header["Trx_Type"] = "IMP";
             cd1.DBDataset.Tables["CD1Header"].Rows.Add(header);
 
+            DataRow otherBranch = cd1.DBDataset.Tables["CD1Header"].NewRow();
+            otherBranch.ItemArray = header.ItemArray;
+            otherBranch["BranchID"] = "B2";
+            cd1.DBDataset.Tables["CD1Header"].Rows.Add(otherBranch);
+
             Assert.True(cd1.UpdateDBType_JobHeader("CD1Header"));
-            Assert.Equal(new DateTime(2024, 3, 1), Database.Rows("CD1Header", "HD01").Single()["Open_Date"]);
+            Assert.Equal(new DateTime(2024, 3, 1), Database.Rows("CD1Header", "HD01").First()["Open_Date"]);
+
+            header["Trx_Type"] = "EXP";
+            Assert.True(cd1.UpdateDBType_JobHeader("CD1Header"));
+            Assert.Equal(new[] { "EXP", "IMP" }, Database.Rows("CD1Header", "HD01").OrderBy(r => r["BranchID"]).Select(r => r["Trx_Type"].ToString().Trim()));
 
             header.Delete();
             Assert.True(cd1.DeleteJobHeaderDBType(cd1.DBDataset, cd1.DBAccess));
+            otherBranch["Job_No"] = "HD02";
+            bool renamed = false;
+            var boxes = Database.ClosingBoxes(() => renamed = cd1.UpdateDBType_JobHeader("CD1Header"));
+            Assert.Empty(boxes);
+            Assert.True(renamed);
             Assert.Empty(Database.Rows("CD1Header", "HD01"));
+            Assert.Equal("B2", Database.Rows("CD1Header", "HD02").Single()["BranchID"].ToString().Trim());
         }
 
         [Fact]

@@ -116,11 +116,11 @@ namespace SolvoRio.IXNEDEX.CDSuite.DBUpdate
 
 					//UpdateCommand
 					cmdUpdate = new SqlCommand();
-					// Only Job_No and Open_Date are written on update. Changes made in memory to
-					// the other header columns are not sent to the database.
 					cmdUpdate.CommandText = "UPDATE " + DBTableName +
-                        " SET Job_No=@Job_No, Open_Date=@Open_Date " +
-                        " WHERE ( Job_No = @OriginalJob_No) ";
+                        " SET BranchID=@BranchID, Job_No=@Job_No, Open_Date=@Open_Date, Trx_Type=@Trx_Type, " +
+                        " Shipment_Type=@Shipment_Type, Import_Date=@Import_Date, Transport_Mode=@Transport_Mode, " +
+                        " Local_Trader=@Local_Trader, Oversea_Trader=@Oversea_Trader " +
+                        " WHERE (BranchID = @OriginalBranchID and Job_No = @OriginalJob_No) ";
 						
 					SetJobHeader_MSSQLDBAdapter(ref cmdUpdate);
                     CD1DB_Adapter.UpdateCommand = cmdUpdate;
@@ -128,7 +128,7 @@ namespace SolvoRio.IXNEDEX.CDSuite.DBUpdate
 					//DeleteCommand
 					cmdDelete = new SqlCommand();
 					cmdDelete.CommandText = "DELETE FROM " + DBTableName +
-                        " WHERE (Job_No = @OriginalJob_No) ";
+                        " WHERE (BranchID = @OriginalBranchID and Job_No = @OriginalJob_No) ";
 						
 					SetJobHeader_MSSQLDBAdapter(ref cmdDelete);
                     CD1DB_Adapter.DeleteCommand = cmdDelete;
@@ -162,10 +162,10 @@ namespace SolvoRio.IXNEDEX.CDSuite.DBUpdate
 			cmd.Parameters.Add(new SqlParameter("@Local_Trader", SqlDbType.Char,  10, "Local_Trader"));
 			cmd.Parameters.Add(new SqlParameter( "@Oversea_Trader", SqlDbType.Char,  10, "Oversea_Trader"));
 
-			// The Original parameters read the same columns as @Job_No and @BranchID. They fill
-			// the WHERE clauses of the update and delete commands.
-			cmd.Parameters.Add(new SqlParameter("@OriginalJob_No", SqlDbType.Char , 10, "Job_No"));		
-			cmd.Parameters.Add(new SqlParameter("@OriginalBranchID", SqlDbType.Char , 10, "BranchID"));
+			// The Original parameters read the values the row had when it was loaded or last saved.
+			// They fill the WHERE clauses of the update and delete commands.
+			cmd.Parameters.Add(new SqlParameter("@OriginalJob_No", SqlDbType.Char , 10, "Job_No")).SourceVersion = DataRowVersion.Original;		
+			cmd.Parameters.Add(new SqlParameter("@OriginalBranchID", SqlDbType.Char , 10, "BranchID")).SourceVersion = DataRowVersion.Original;
 			
 		}
 
@@ -331,8 +331,8 @@ namespace SolvoRio.IXNEDEX.CDSuite.DBUpdate
 			cmd.Parameters.Add(new SqlParameter("@MEASUREMENT_UNIT", SqlDbType.Char, 3, "MEASUREMENT_UNIT"));
 			cmd.Parameters.Add(new SqlParameter("@MARKING_DETAILS", SqlDbType.Text, 350, "MARKING_DETAILS"));
 			
-			cmd.Parameters.Add(new SqlParameter("@OriginalBranchID", SqlDbType.Char, 10, "BranchID"));
-			cmd.Parameters.Add(new SqlParameter("@OriginalJob_No", SqlDbType.Char, 10, "Job_No"));
+			cmd.Parameters.Add(new SqlParameter("@OriginalBranchID", SqlDbType.Char, 10, "BranchID")).SourceVersion = DataRowVersion.Original;
+			cmd.Parameters.Add(new SqlParameter("@OriginalJob_No", SqlDbType.Char, 10, "Job_No")).SourceVersion = DataRowVersion.Original;
 		}
 
 		/// <summary>
@@ -459,8 +459,8 @@ namespace SolvoRio.IXNEDEX.CDSuite.DBUpdate
 			cmd.Parameters.Add(new SqlParameter("@Marking", SqlDbType.Text, 350, "Marking"));
 
 
-			cmd.Parameters.Add(new SqlParameter("@OriginalBranchID", SqlDbType.Char, 10, "BranchID"));
-			cmd.Parameters.Add(new SqlParameter("@OriginalJob_No", SqlDbType.Char, 10, "Job_No"));
+			cmd.Parameters.Add(new SqlParameter("@OriginalBranchID", SqlDbType.Char, 10, "BranchID")).SourceVersion = DataRowVersion.Original;
+			cmd.Parameters.Add(new SqlParameter("@OriginalJob_No", SqlDbType.Char, 10, "Job_No")).SourceVersion = DataRowVersion.Original;
 		}
 
 		/// <summary>
@@ -782,9 +782,9 @@ namespace SolvoRio.IXNEDEX.CDSuite.DBUpdate
 			cmd.Parameters.Add(new SqlParameter("@ST_ExptRate", SqlDbType.Decimal, 10, "ST_ExptRate"));
 			cmd.Parameters.Add(new SqlParameter("@ST_ExptSpecDuty", SqlDbType.Decimal, 10, "ST_ExptSpecDuty"));
 
-			cmd.Parameters.Add(new SqlParameter("@OriginalInt_LineNo", SqlDbType.Int, 10, "Int_LineNo"));
-			cmd.Parameters.Add(new SqlParameter("@OriginalBranchID", SqlDbType.Char, 10, "BranchID"));
-			cmd.Parameters.Add(new SqlParameter("@OriginalJob_No", SqlDbType.Char, 10, "Job_No"));
+			cmd.Parameters.Add(new SqlParameter("@OriginalInt_LineNo", SqlDbType.Int, 10, "Int_LineNo")).SourceVersion = DataRowVersion.Original;
+			cmd.Parameters.Add(new SqlParameter("@OriginalBranchID", SqlDbType.Char, 10, "BranchID")).SourceVersion = DataRowVersion.Original;
+			cmd.Parameters.Add(new SqlParameter("@OriginalJob_No", SqlDbType.Char, 10, "Job_No")).SourceVersion = DataRowVersion.Original;
 		
 		}
 
