@@ -37,10 +37,10 @@ namespace SolvoRio.IXNEDEX.CDSuite
 			string TableName = pTableName;
 			
 			// Example: job "J001", branch "B1", type "S" gives the filter Job_No='J001' and
-			// BranchID ='B1' and  Type ='S'. The values go in between single quotes, so a value
-			// that contains a quote makes the expression invalid and Select throws.
-			searchKey = "Job_No='" + MainKey.Job_No.Trim().ToString () + "'"
-				      + " and " + " BranchID ='" + MainKey.BranchID.Trim () + "'"
+			// BranchID ='B1' and  Type ='S'. The values go in between single quotes, so a quote
+			// in the job or branch is doubled.
+			searchKey = "Job_No='" + MainKey.Job_No.Trim().ToString ().Replace("'", "''") + "'"
+				      + " and " + " BranchID ='" + MainKey.BranchID.Trim ().Replace("'", "''") + "'"
 				      + " and " + " Type ='"     + BPType                   + "'";
 			// The table name must exist in the data set. Otherwise the indexer returns null and
 			// Select throws.
@@ -109,8 +109,8 @@ namespace SolvoRio.IXNEDEX.CDSuite
 				{
 					// The lookup uses job, branch and partner type, as the update and delete key
 					// on the type.
-					searchKey =  "Job_No ='" + PartnersFields.Job_No.Trim().ToString () + "'" 
-						      + " and " + " BranchID ='" + PartnersFields.BranchID.Trim() + "'"
+					searchKey =  "Job_No ='" + PartnersFields.Job_No.Trim().ToString ().Replace("'", "''") + "'" 
+						      + " and " + " BranchID ='" + PartnersFields.BranchID.Trim().Replace("'", "''") + "'"
 						      + " and " + " Type ='" + PartnersFields.BP_Type + "'";
 	    
 					DataRow[] dr = DBDataset.Tables[DBTableName].Select (searchKey);					
@@ -214,12 +214,12 @@ namespace SolvoRio.IXNEDEX.CDSuite
 
 					// Update command 
 					updateCommand = new SqlCommand();
-					// The update and delete match rows on job and type only, not on branch.
+					// The update and delete match rows on branch, job and type.
 					updateCommand.CommandText = "UPDATE " + DBTableName + 
 						" SET Job_No=@Job_No, Type=@Type, Name=@Name, Address1=@Address1, " +
 						" Address2=@Address2,Address3=@Address3,Org_Type=@Org_Type, " +
 						" ROC_No=@ROC_No, Agent_Code=@Agent_Code " +
-						" WHERE (Job_No = @OriginalJob_No and Type = @OriginalType) " ;
+						" WHERE (BranchID = @OriginalBranchID and Job_No = @OriginalJob_No and Type = @OriginalType) " ;
 
 					SetBPFields_MSSQLDBAdapter(ref updateCommand);
 					CDS_MSSQLDBAdapter.UpdateCommand = updateCommand; 
@@ -227,7 +227,7 @@ namespace SolvoRio.IXNEDEX.CDSuite
 					// Delete command
 					deleteCommand = new SqlCommand();
 					deleteCommand.CommandText = "DELETE FROM " + DBTableName +
-						" WHERE (Job_No = @OriginalJob_No and Type = @OriginalType) " ;
+						" WHERE (BranchID = @OriginalBranchID and Job_No = @OriginalJob_No and Type = @OriginalType) " ;
 				
 					SetBPFields_MSSQLDBAdapter(ref deleteCommand);  
 					CDS_MSSQLDBAdapter.DeleteCommand = deleteCommand;
@@ -263,10 +263,11 @@ namespace SolvoRio.IXNEDEX.CDSuite
 			cmd.Parameters.Add(new SqlParameter("@ROC_No",       SqlDbType.Char, 17, "ROC_No"));
 			cmd.Parameters.Add(new SqlParameter("@Agent_Code",   SqlDbType.Char, 6,  "Agent_Code"));
 
-			// These two parameters read the same columns as @Job_No and @Type. They feed the WHERE
-			// clause of the update and delete.
-			cmd.Parameters.Add(new SqlParameter("@OriginalJob_No", SqlDbType.Char,  10, "Job_No"));
-			cmd.Parameters.Add(new SqlParameter("@OriginalType",   SqlDbType.Char,  1,  "Type"));
+			// These parameters read the values the row had when it was loaded or last saved. They
+			// feed the WHERE clause of the update and delete.
+			cmd.Parameters.Add(new SqlParameter("@OriginalBranchID", SqlDbType.Char, 5, "BranchID")).SourceVersion = DataRowVersion.Original;
+			cmd.Parameters.Add(new SqlParameter("@OriginalJob_No", SqlDbType.Char,  10, "Job_No")).SourceVersion = DataRowVersion.Original;
+			cmd.Parameters.Add(new SqlParameter("@OriginalType",   SqlDbType.Char,  1,  "Type")).SourceVersion = DataRowVersion.Original;
 
 		}
 
@@ -367,11 +368,9 @@ namespace SolvoRio.IXNEDEX.CDSuite
 				else
 				{
 
-					// The branch and container number go in untrimmed. Padding in those values
-					// therefore keeps the row from matching, and a new row is added instead.
-					string   searchKey="Job_No='" + ContainerInfo.Job_No.Trim().ToString () + "'"
-						             + " AND BranchID='"  + ContainerInfo.BranchID + "'"
-						             + " AND  CT_No ='"   + ContainerInfo.CTNo     + "'";
+					string   searchKey="Job_No='" + ContainerInfo.Job_No.Trim().ToString ().Replace("'", "''") + "'"
+						             + " AND BranchID='"  + ContainerInfo.BranchID.Trim().Replace("'", "''") + "'"
+						             + " AND  CT_No ='"   + ContainerInfo.CTNo.Trim().Replace("'", "''") + "'";
 	    
 					DataRow[] dr = DBDataset.Tables[DBTableName].Select (searchKey);					
 					if(dr.Length > 0)
@@ -512,9 +511,9 @@ namespace SolvoRio.IXNEDEX.CDSuite
 			cmd.Parameters.Add(new SqlParameter("@CT_SIZE",     SqlDbType.Char, 4,  "CT_SIZE"));
 			cmd.Parameters.Add(new SqlParameter("@CT_STATUS",   SqlDbType.Char, 4,  "CT_STATUS"));
 
-			cmd.Parameters.Add(new SqlParameter("@OriginalJob_No",   SqlDbType.Char, 10,  "Job_No"));
-			cmd.Parameters.Add(new SqlParameter("@OriginalBranchID", SqlDbType.Char, 5,   "BranchID"));
-			cmd.Parameters.Add(new SqlParameter("@OriginalCT_NO",    SqlDbType.Char, 17,  "CT_NO"));
+			cmd.Parameters.Add(new SqlParameter("@OriginalJob_No",   SqlDbType.Char, 10,  "Job_No")).SourceVersion = DataRowVersion.Original;
+			cmd.Parameters.Add(new SqlParameter("@OriginalBranchID", SqlDbType.Char, 5,   "BranchID")).SourceVersion = DataRowVersion.Original;
+			cmd.Parameters.Add(new SqlParameter("@OriginalCT_NO",    SqlDbType.Char, 17,  "CT_NO")).SourceVersion = DataRowVersion.Original;
 
 		}
 
@@ -536,8 +535,8 @@ namespace SolvoRio.IXNEDEX.CDSuite
 
 		/// <summary>
 		/// Same flow as the container save, but the key has four parts: job, branch, code and
-		/// reference number. Unlike the container and vehicle saves, a missing row is added in
-		/// every mode except NEW, including DELETE.
+		/// reference number. As in the container and vehicle saves, in DELETE mode a missing row
+		/// is not created.
 		/// </summary>
 		public bool UpdateDBRecord_SDocumentInfo(string sEntryMode, ref DataSet pDBDataset, DBMethods pDBAccess, 
 			string pDBTableName, FieldName_SDocument SDocumentInfo)
@@ -563,12 +562,12 @@ namespace SolvoRio.IXNEDEX.CDSuite
 				}
 				else
 				{
-					// The reference number can hold up to 35 characters. A quote inside it
-					// invalidates this filter.
-					string   searchKey="Job_No='"   + SDocumentInfo.Job_No.Trim().ToString () + "'"
-						             + " AND BranchID='"    + SDocumentInfo.BranchID            + "'"
-						             + " AND  Code ='"      + SDocumentInfo.Code                + "'"
-									+ " and  Ref_No = '"    + SDocumentInfo.ReferenceNo  + "'" ;
+					// The reference number can hold up to 35 characters. A quote inside it is
+					// doubled, as in every key value of this filter.
+					string   searchKey="Job_No='"   + SDocumentInfo.Job_No.Trim().ToString ().Replace("'", "''") + "'"
+						             + " AND BranchID='"    + SDocumentInfo.BranchID.Replace("'", "''") + "'"
+						             + " AND  Code ='"      + SDocumentInfo.Code.Replace("'", "''") + "'"
+									+ " and  Ref_No = '"    + SDocumentInfo.ReferenceNo.Replace("'", "''") + "'" ;
 	    
 					DataRow[] dr = DBDataset.Tables[DBTableName].Select (searchKey);					
 					if(dr.Length > 0)
@@ -578,9 +577,12 @@ namespace SolvoRio.IXNEDEX.CDSuite
 					}
 					else
 					{
-						drNew = DBDataset.Tables[DBTableName].NewRow();
-						SaveTableRow_SDocumentInfo (drNew, SDocumentInfo);
-						DBDataset.Tables[DBTableName].Rows.Add (drNew);                  
+						if(EntryMode!="DELETE")
+						{
+							drNew = DBDataset.Tables[DBTableName].NewRow();
+							SaveTableRow_SDocumentInfo (drNew, SDocumentInfo);
+							DBDataset.Tables[DBTableName].Rows.Add (drNew);                  
+						}
 					}
 
 				}
@@ -701,11 +703,11 @@ namespace SolvoRio.IXNEDEX.CDSuite
 			// SQL Server datetime is 8 bytes wide, so the size has no effect on the value sent.
 			cmd.Parameters.Add(new SqlParameter("@DATE_Value", SqlDbType.DateTime, 8,  "DATE_Value"));
 
-			cmd.Parameters.Add(new SqlParameter("@OriginalJob_No",   SqlDbType.Char, 10, "Job_No"));
-			cmd.Parameters.Add(new SqlParameter("@OriginalBranchID", SqlDbType.Char,  5, "BranchID"));
+			cmd.Parameters.Add(new SqlParameter("@OriginalJob_No",   SqlDbType.Char, 10, "Job_No")).SourceVersion = DataRowVersion.Original;
+			cmd.Parameters.Add(new SqlParameter("@OriginalBranchID", SqlDbType.Char,  5, "BranchID")).SourceVersion = DataRowVersion.Original;
 			// The code is sent at 17 characters here, against 3 for @CODE.
-			cmd.Parameters.Add(new SqlParameter("@OriginalCODE",     SqlDbType.Char, 17, "CODE"));
-			cmd.Parameters.Add(new SqlParameter("@OriginalRef_NO",   SqlDbType.Char, 35, "REF_NO"));
+			cmd.Parameters.Add(new SqlParameter("@OriginalCODE",     SqlDbType.Char, 17, "CODE")).SourceVersion = DataRowVersion.Original;
+			cmd.Parameters.Add(new SqlParameter("@OriginalRef_NO",   SqlDbType.Char, 35, "REF_NO")).SourceVersion = DataRowVersion.Original;
 
 		}
 #endregion 
@@ -807,9 +809,9 @@ namespace SolvoRio.IXNEDEX.CDSuite
                     else
                     {
 
-                        string searchKey = "Job_No='" + Vehicle_Info.Job_No.Trim().ToString() + "'"
-                                         + " AND BranchID='" + Vehicle_Info.BranchID + "'"
-                                         + " AND Line_No ='" + Vehicle_Info.Line_No + "'";
+                        string searchKey = "Job_No='" + Vehicle_Info.Job_No.Trim().ToString().Replace("'", "''") + "'"
+                                         + " AND BranchID='" + Vehicle_Info.BranchID.Replace("'", "''") + "'"
+                                         + " AND Line_No ='" + Vehicle_Info.Line_No.Replace("'", "''") + "'";
 
                         DataRow[] dr = DBDataset.Tables[DBTableName].Select(searchKey);
                         if (dr.Length > 0)
@@ -939,9 +941,9 @@ namespace SolvoRio.IXNEDEX.CDSuite
                 cmd.Parameters.Add(new SqlParameter("@CC", SqlDbType.Int, 5, "CC"));
                 cmd.Parameters.Add(new SqlParameter("@Mft_Date", SqlDbType.DateTime, 8, "Mft_Date"));
 
-                cmd.Parameters.Add(new SqlParameter("@OriginalJob_No", SqlDbType.Char, 10, "Job_No"));
-                cmd.Parameters.Add(new SqlParameter("@OriginalBranchID", SqlDbType.Char, 5, "BranchID"));
-                cmd.Parameters.Add(new SqlParameter("@OriginalLine_No", SqlDbType.Char, 4, "Line_No"));
+                cmd.Parameters.Add(new SqlParameter("@OriginalJob_No", SqlDbType.Char, 10, "Job_No")).SourceVersion = DataRowVersion.Original;
+                cmd.Parameters.Add(new SqlParameter("@OriginalBranchID", SqlDbType.Char, 5, "BranchID")).SourceVersion = DataRowVersion.Original;
+                cmd.Parameters.Add(new SqlParameter("@OriginalLine_No", SqlDbType.Char, 4, "Line_No")).SourceVersion = DataRowVersion.Original;
 
             }
             private string EntryMode = "";
@@ -1040,9 +1042,9 @@ namespace SolvoRio.IXNEDEX.CDSuite
                     else
                     {
 
-                        string searchKey = "Job_No='" + ItemCode_Info.Job_No.Trim().ToString() + "'"
-                                         + " AND BranchID='" + ItemCode_Info.BranchID + "'"
-                                         + " AND Line_No ='" + ItemCode_Info.Line_No + "'";
+                        string searchKey = "Job_No='" + ItemCode_Info.Job_No.Trim().ToString().Replace("'", "''") + "'"
+                                         + " AND BranchID='" + ItemCode_Info.BranchID.Replace("'", "''") + "'"
+                                         + " AND Line_No ='" + ItemCode_Info.Line_No.Replace("'", "''") + "'";
 
                         DataRow[] dr = DBDataset.Tables[DBTableName].Select(searchKey);
                         if (dr.Length > 0)
@@ -1190,9 +1192,9 @@ namespace SolvoRio.IXNEDEX.CDSuite
                 cmd.Parameters.Add(new SqlParameter("@IC5_Type", SqlDbType.Char, 2, "IC5_Type"));
                 cmd.Parameters.Add(new SqlParameter("@IC5_HS", SqlDbType.Char, 10, "IC5_HS"));
 
-                cmd.Parameters.Add(new SqlParameter("@OriginalJob_No", SqlDbType.Char, 10, "Job_No"));
-                cmd.Parameters.Add(new SqlParameter("@OriginalBranchID", SqlDbType.Char, 5, "BranchID"));
-                cmd.Parameters.Add(new SqlParameter("@OriginalLine_No", SqlDbType.Char, 4, "Line_No"));
+                cmd.Parameters.Add(new SqlParameter("@OriginalJob_No", SqlDbType.Char, 10, "Job_No")).SourceVersion = DataRowVersion.Original;
+                cmd.Parameters.Add(new SqlParameter("@OriginalBranchID", SqlDbType.Char, 5, "BranchID")).SourceVersion = DataRowVersion.Original;
+                cmd.Parameters.Add(new SqlParameter("@OriginalLine_No", SqlDbType.Char, 4, "Line_No")).SourceVersion = DataRowVersion.Original;
 
             }
 

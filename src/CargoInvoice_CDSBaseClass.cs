@@ -74,8 +74,8 @@ namespace SolvoRio.IXNEDEX.CDSuite
 			CargoInvoice_Info =new FieldName();
 			CargoInvoice_Info= Init_FieldName();
 			
-			// Always reads the CargoInvoice table, whatever table name the key carries.
-			string tblName = CDS_TableInfo.CD9Table.CargoInvoice;			
+			// Reads the cargo invoice table that the key names, as the save does.
+			string tblName = CDSKey.TableName;			
 			DataRow[] filterRows;
 			// One invoice record per job and branch; only the first match is used, otherwise the
 			// Init_FieldName defaults come back.

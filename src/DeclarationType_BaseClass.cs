@@ -106,8 +106,8 @@ namespace SolvoRio.IXNEDEX.CDSuite
             FN_DeclType = Init_FieldName();
 
             DataRow[] rows;
-            SearchCriteria = " Job_No='" + MainKey.Job_No.Trim().ToString() + 
-                             "' and  BranchID ='" + MainKey.BranchID.Trim() + "'";
+            SearchCriteria = " Job_No='" + MainKey.Job_No.Trim().ToString().Replace("'", "''") + 
+                             "' and  BranchID ='" + MainKey.BranchID.Trim().Replace("'", "''") + "'";
 
            rows = DBDataset.Tables[dbTableName].Select(SearchCriteria);
             // If nothing matches, the blank record from Init_FieldName is returned. If several
@@ -154,13 +154,12 @@ namespace SolvoRio.IXNEDEX.CDSuite
                 }
                 else
                 {
-                    string FilterCriteria = "Job_No='" + CDSKey.Job_No.Trim().ToString() +
-                                                 "' and  BranchID ='" + CDSKey.BranchID.Trim() + "'";
+                    string FilterCriteria = "Job_No='" + CDSKey.Job_No.Trim().ToString().Replace("'", "''") +
+                                                 "' and  BranchID ='" + CDSKey.BranchID.Trim().Replace("'", "''") + "'";
 
                     DataRow[] rows = DBDataset.Tables[DBTableName].Select(FilterCriteria);
                     // The row can exist in the database but not yet in the loaded dataset. In that
-                    // case a new row is added, so the adapter sends an INSERT rather than an
-                    // UPDATE.
+                    // case a new row is added and marked modified, so the adapter sends an UPDATE.
                     if( rows.Length > 0)
                     {
                         dr = rows[0];
@@ -171,6 +170,8 @@ namespace SolvoRio.IXNEDEX.CDSuite
                         dr = DBDataset.Tables[DBTableName].NewRow();
                         SaveTableRow(dr, FieldName_Info);
                         DBDataset.Tables[DBTableName].Rows.Add(dr);
+                        dr.AcceptChanges();
+                        dr.SetModified();
                     }
                 }
 

@@ -154,10 +154,8 @@ namespace SolvoRio.IXNEDEX.CDSuite
 
                 else
                 {                    
-                    // BranchID and TableKey1 are not trimmed here, so padded values do not match
-                    // trimmed rows, and the method falls through to adding a new row.
-                    string SelectString = "Job_No='" + CTKey.Job_No.Trim().ToString()
-                                          + "' AND BranchID='" + CTKey.BranchID + "' AND  CT_No ='" + CTKey.TableKey1 + "'";
+                    string SelectString = "Job_No='" + EscapeSqlValue(CTKey.Job_No.Trim().ToString())
+                                          + "' AND BranchID='" + EscapeSqlValue(CTKey.BranchID.Trim()) + "' AND  CT_No ='" + EscapeSqlValue(CTKey.TableKey1.Trim()) + "'";
                     DataRow[] Records = DBDataset.Tables[DBTableName].Select(SelectString);
 
                     if (Records.Length > 0)
@@ -168,12 +166,14 @@ namespace SolvoRio.IXNEDEX.CDSuite
                     else
                     {
                         // EntryMode is only ever "EDIT" or "NEW" at this point, so this test
-                        // always passes.
+                        // always passes. The database holds the row, so it is sent as an update.
                         if (EntryMode != "DELETE")
                         {
                             dr = DBDataset.Tables[DBTableName].NewRow();
                             SaveTableRow(dr, ContainerInfo);
                             DBDataset.Tables[DBTableName].Rows.Add(dr);
+                            dr.AcceptChanges();
+                            dr.SetModified();
                         }
                     }
                 }
@@ -241,8 +241,8 @@ namespace SolvoRio.IXNEDEX.CDSuite
 
                     //update
                     Cmd = new SqlCommand();
-                    // The update and delete match on all three key columns, and the current row
-                    // values fill the "Original" parameters.
+                    // The update and delete match on all three key columns, and the row's values
+                    // as loaded or last saved fill the "Original" parameters.
                     Cmd.CommandText = "UPDATE " + DBTableName + " SET Job_No=@Job_No, CT_NO=@CT_NO, CT_TYPE=@CT_TYPE, CT_SIZE=@CT_SIZE, " +
                         " CT_STATUS=@CT_STATUS " +
                         " WHERE (Job_No = @OriginalJob_No and BranchID = @OriginalBranchID and " +
@@ -282,9 +282,9 @@ namespace SolvoRio.IXNEDEX.CDSuite
             cmd.Parameters.Add(new SqlParameter("@CT_STATUS", SqlDbType.Char, 4, "CT_STATUS"));
 
 
-            cmd.Parameters.Add(new SqlParameter("@OriginalJob_No", SqlDbType.Char, 10, "Job_No"));
-            cmd.Parameters.Add(new SqlParameter("@OriginalBranchID", SqlDbType.Char, 5, "BranchID"));
-            cmd.Parameters.Add(new SqlParameter("@OriginalCT_NO", SqlDbType.Char, 17, "CT_NO"));
+            cmd.Parameters.Add(new SqlParameter("@OriginalJob_No", SqlDbType.Char, 10, "Job_No")).SourceVersion = DataRowVersion.Original;
+            cmd.Parameters.Add(new SqlParameter("@OriginalBranchID", SqlDbType.Char, 5, "BranchID")).SourceVersion = DataRowVersion.Original;
+            cmd.Parameters.Add(new SqlParameter("@OriginalCT_NO", SqlDbType.Char, 17, "CT_NO")).SourceVersion = DataRowVersion.Original;
 
         }
         #endregion

@@ -110,10 +110,9 @@ namespace SolvoRio.IXNEDEX.CDSuite
 
             JobHeader_ClassInfo = Init_FieldName();
 
-            // The values are trimmed here but not escaped, so a quote in Job_No or BranchID breaks
-            // the Select filter.
-            strFilter = " Job_No='" + MainKey.Job_No.Trim().ToString()
-                       + "' and  BranchID ='" + MainKey.BranchID.Trim() + "'";
+            // The values are trimmed and their quotes doubled, as in the count query.
+            strFilter = " Job_No='" + EscapeSqlValue(MainKey.Job_No.Trim().ToString())
+                       + "' and  BranchID ='" + EscapeSqlValue(MainKey.BranchID.Trim()) + "'";
             DataRow[] Records = DBDataset.Tables[tableName].Select(strFilter);
             if (Records.Length > 0)
             {
@@ -165,8 +164,8 @@ namespace SolvoRio.IXNEDEX.CDSuite
 
                 else
                 {
-                    string strFilter = "Job_No='" + CDSKey.Job_No.Trim().ToString()
-                       + "' and  BranchID ='" + CDSKey.BranchID.Trim() + "'" ;
+                    string strFilter = "Job_No='" + EscapeSqlValue(CDSKey.Job_No.Trim().ToString())
+                       + "' and  BranchID ='" + EscapeSqlValue(CDSKey.BranchID.Trim()) + "'" ;
 
                     DataRow[] Records = DBDataset.Tables[DBTableName].Select(strFilter);
 

@@ -155,7 +155,7 @@ namespace SolvoRio.IXNEDEX.CDSuite
 						"'";
 					// The in-memory table may not hold the row even when the database does; the
 					// filter uses the same four key columns as the count query, quoted the same
-					// way.
+					// way, and a row added for it is sent as an update.
 					foundRow = DBDataset.Tables[DBTableName].Select(SQLCmd);
 					if (foundRow.Length >0)	{
 						dr  = foundRow[0];
@@ -166,7 +166,8 @@ namespace SolvoRio.IXNEDEX.CDSuite
 							dr = DBDataset.Tables[DBTableName].NewRow();
 							SaveTableRow(dr,MySDocument_Info);
 							DBDataset.Tables[DBTableName].Rows.Add(dr);	
-
+							dr.AcceptChanges();
+							dr.SetModified();
 						}	
 					}
 				}	
@@ -279,11 +280,11 @@ namespace SolvoRio.IXNEDEX.CDSuite
 			cmd.Parameters.Add (new SqlParameter("@STATION", (SqlDbType)SqlDbType.Char, 3, "STATION"));
 			cmd.Parameters.Add (new SqlParameter("@REF_NO", (SqlDbType)SqlDbType.Char, 35, "REF_NO"));
 			
-			cmd.Parameters.Add (new SqlParameter("@OriginalJob_No", (SqlDbType)SqlDbType.Char, 10, "Job_No"));
-			cmd.Parameters.Add (new SqlParameter("@OriginalBranchID", (SqlDbType)SqlDbType.Char, 3, "BranchID"));
+			cmd.Parameters.Add (new SqlParameter("@OriginalJob_No", (SqlDbType)SqlDbType.Char, 10, "Job_No")).SourceVersion = DataRowVersion.Original;
+			cmd.Parameters.Add (new SqlParameter("@OriginalBranchID", (SqlDbType)SqlDbType.Char, 3, "BranchID")).SourceVersion = DataRowVersion.Original;
 			
-			cmd.Parameters.Add (new SqlParameter("@OriginalCode", (SqlDbType)SqlDbType.Char, 3, "CODE"));
-			cmd.Parameters.Add (new SqlParameter("@OriginalRef_No", (SqlDbType)SqlDbType.Char, 35, "REF_NO"));
+			cmd.Parameters.Add (new SqlParameter("@OriginalCode", (SqlDbType)SqlDbType.Char, 3, "CODE")).SourceVersion = DataRowVersion.Original;
+			cmd.Parameters.Add (new SqlParameter("@OriginalRef_No", (SqlDbType)SqlDbType.Char, 35, "REF_NO")).SourceVersion = DataRowVersion.Original;
 		}
 			
 			

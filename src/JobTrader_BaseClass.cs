@@ -84,10 +84,10 @@ namespace SolvoRio.IXNEDEX.CDSuite
 
             string tableName = MainKey.TableName;
 
-            // Key values are placed inside quotes in a DataTable filter expression. A quote inside
-            // any of them changes the expression or makes Select throw.
-            strFilter = "Job_No='" + MainKey.Job_No.Trim().ToString()
-                       + "' and  BranchID ='" + MainKey.BranchID.Trim()
+            // Key values are placed inside quotes in a DataTable filter expression, so a quote in
+            // the job or branch is doubled.
+            strFilter = "Job_No='" + MainKey.Job_No.Trim().ToString().Replace("'", "''")
+                       + "' and  BranchID ='" + MainKey.BranchID.Trim().Replace("'", "''")
                        + "' and  Type ='" + MainKey.TableKey1 + "'";
             DataRow[] Records = DBDataset.Tables[tableName].Select(strFilter);
 
@@ -205,8 +205,8 @@ namespace SolvoRio.IXNEDEX.CDSuite
                    
                     // The edit lookup filters on Job_No, BranchID and Type, as the update and
                     // delete key on the type.
-                    strFilter = "Job_No ='" + CDSKey.Job_No.Trim().ToString()
-                        + "' and  BranchID ='" + CDSKey.BranchID.Trim() + "' and  Type ='" + CDSKey.Type + "'";
+                    strFilter = "Job_No ='" + CDSKey.Job_No.Trim().ToString().Replace("'", "''")
+                        + "' and  BranchID ='" + CDSKey.BranchID.Trim().Replace("'", "''") + "' and  Type ='" + CDSKey.Type + "'";
 
                     DataRow[] Records = DBDataset.Tables[DBTableName].Select(strFilter);
 
@@ -293,12 +293,10 @@ namespace SolvoRio.IXNEDEX.CDSuite
                         + " VALUES  (@BranchID, @Job_No, @Type, @Name, @Address1, "
                          + " @Address2, @Address3, @Org_Type, @ROC_No)";
 
-                    // The WHERE clause matches on Job_No and Type only, not on BranchID. The same
-                    // job number under another branch with the same type is updated too.
                     SolvoRio.Library_Resources.SQLCmd_String.Update_SQLString = "UPDATE " + DBTableName + " SET Job_No=@Job_No, Type=@Type, Name=@Name, " +
                         " Address1=@Address1, Address2 = @Address2,  Address3 = @Address3," +
                           " Org_Type = @Org_Type, ROC_No=@ROC_No " +
-                            " WHERE (Job_No = @OriginalJob_No and Type = @OriginalType) ";
+                            " WHERE (BranchID = @OriginalBranchID and Job_No = @OriginalJob_No and Type = @OriginalType) ";
 
 
 
@@ -315,7 +313,7 @@ namespace SolvoRio.IXNEDEX.CDSuite
                     SolvoRio.Library_Resources.SQLCmd_String.Update_SQLString = "UPDATE " + DBTableName + " SET Job_No=@Job_No, Type = @Type, Name = @Name, " +
                         " Address1=@Address1, Address2=@Address2,Address3=@Address3, " +
                           " ROC_No=@ROC_No, Agent_Code=@Agent_Code " +
-                            " WHERE (Job_No = @OriginalJob_No and Type = @OriginalType) ";
+                            " WHERE (BranchID = @OriginalBranchID and Job_No = @OriginalJob_No and Type = @OriginalType) ";
 
                     break;
 
@@ -326,13 +324,13 @@ namespace SolvoRio.IXNEDEX.CDSuite
                          + " VALUES  (@BranchID, @Job_No, @Type, @Name, @Address1, @Address2, @Address3)";
                     SolvoRio.Library_Resources.SQLCmd_String.Update_SQLString = "UPDATE " + DBTableName + " SET Job_No=@Job_No, Type=@Type, Name=@Name, " +
                         " Address1=@Address1, Address2=@Address2, Address3=@Address3" +
-                            " WHERE (Job_No = @OriginalJob_No and Type = @OriginalType) ";
+                            " WHERE (BranchID = @OriginalBranchID and Job_No = @OriginalJob_No and Type = @OriginalType) ";
                     break;
             }
 
             // Delete is the same for every type, so it is set after the switch.
             SolvoRio.Library_Resources.SQLCmd_String.Delete_SQLString = "DELETE FROM " + DBTableName +
-                    " WHERE (Job_No = @OriginalJob_No and Type = @OriginalType) ";
+                    " WHERE (BranchID = @OriginalBranchID and Job_No = @OriginalJob_No and Type = @OriginalType) ";
         }
         #endregion
         #region "SetSQLCommand Functions for  MSSQL AND MYSQL datbase"
@@ -386,10 +384,11 @@ namespace SolvoRio.IXNEDEX.CDSuite
             cmd.Parameters.Add(new SqlParameter("@Address2", SqlDbType.Char, 35, "Address2"));
             cmd.Parameters.Add(new SqlParameter("@Address3", SqlDbType.Char, 35, "Address3"));
 
-            // These "Original" parameters use the current column values, not the values read from
-            // the database. A row whose Job_No or Type is changed is looked up by its new key.
-            cmd.Parameters.Add(new SqlParameter("@OriginalJob_No", SqlDbType.Char, 10, "Job_No"));
-            cmd.Parameters.Add(new SqlParameter("@OriginalType", SqlDbType.Char, 1, "Type"));
+            // These "Original" parameters use the values the row had when it was loaded or last
+            // saved, so a row whose Job_No or Type is changed is looked up by its old key.
+            cmd.Parameters.Add(new SqlParameter("@OriginalBranchID", SqlDbType.Char, 5, "BranchID")).SourceVersion = DataRowVersion.Original;
+            cmd.Parameters.Add(new SqlParameter("@OriginalJob_No", SqlDbType.Char, 10, "Job_No")).SourceVersion = DataRowVersion.Original;
+            cmd.Parameters.Add(new SqlParameter("@OriginalType", SqlDbType.Char, 1, "Type")).SourceVersion = DataRowVersion.Original;
             // Parameters that are added but not named in the command text are not used. Each case
             // has to supply every name that SetMSSQL_String put in the text for that type.
             switch (BP_Type)

@@ -136,10 +136,9 @@ namespace SolvoRio.IXNEDEX.CDSuite
             udtFieldName = Init_FieldName();
 
             string tmpDBTableName = CDS_TableInfo.CD9Table.Shipment;
-            // The key values are put into the filter text unquoted, so a key holding a single
-            // quote breaks the Select expression.
-            sSQLString = "Job_No='" + MainKey.Job_No.Trim().ToString() + "' and  " +
-                         "BranchID ='" + MainKey.BranchID.Trim() + "'";
+            // A single quote in a key value is doubled, so it stays inside the filter's literal.
+            sSQLString = "Job_No='" + MainKey.Job_No.Trim().ToString().Replace("'", "''") + "' and  " +
+                         "BranchID ='" + MainKey.BranchID.Trim().Replace("'", "''") + "'";
 
             DataRow[] CDRow = DBDataset.Tables[tmpDBTableName].Select(sSQLString);
 
@@ -203,10 +202,8 @@ namespace SolvoRio.IXNEDEX.CDSuite
                 }
                 else
                 {
-                    // Unlike FetchRecord, BranchID is not trimmed here, so padding in it can make
-                    // the row go unmatched and a duplicate be added.
-                    string sSQLString = "Job_No='" + ShipmentInfo.Job_No.Trim() + "' and  " +
-                                        "BranchID ='" + ShipmentInfo.BranchID + "'";
+                    string sSQLString = "Job_No='" + ShipmentInfo.Job_No.Trim().Replace("'", "''") + "' and  " +
+                                        "BranchID ='" + ShipmentInfo.BranchID.Trim().Replace("'", "''") + "'";
 
                     DataRow[] CDRow = DBDataset.Tables[DBTableName].Select(sSQLString);
 
@@ -355,11 +352,10 @@ namespace SolvoRio.IXNEDEX.CDSuite
             // Marking is sent as Text with size 350, while the other strings are fixed-width Char
             // columns sized to the table.
             cmd.Parameters.Add(new SqlParameter("@Marking", SqlDbType.Text, 350,"Marking"));
-            // These two bind to the same columns as @BranchID and @Job_No, so the WHERE uses the
-            // row's current values; changing either key on a loaded row makes the update look for
-            // the new key.
-            cmd.Parameters.Add(new SqlParameter("@OriginalBranchID", SqlDbType.Char, 10, "BranchID"));
-            cmd.Parameters.Add(new SqlParameter("@OriginalJob_No", SqlDbType.Char, 10, "Job_No"));
+            // These two bind to the row's values as loaded or last saved, so changing either key on
+            // a loaded row still updates the row of the old key.
+            cmd.Parameters.Add(new SqlParameter("@OriginalBranchID", SqlDbType.Char, 10, "BranchID")).SourceVersion = DataRowVersion.Original;
+            cmd.Parameters.Add(new SqlParameter("@OriginalJob_No", SqlDbType.Char, 10, "Job_No")).SourceVersion = DataRowVersion.Original;
             // FINAL_DESTINATION is in the insert and update text, but SaveTableRow never sets that
             // column, so it carries whatever the row already holds, or DBNull on a new row.
             cmd.Parameters.Add(new SqlParameter("@FINAL_DESTINATION", SqlDbType.Char, 2, "FINAL_DESTINATION"));

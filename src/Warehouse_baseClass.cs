@@ -115,7 +115,7 @@ namespace SolvoRio.IXNEDEX.CDSuite
 
             udtFieldName = Init_FieldName();
 
-            sSQLString = " Job_No='" + MainKey.Job_No.Trim().ToString() + "' and  " +"BranchID ='" + MainKey.BranchID.Trim() + "'";
+            sSQLString = " Job_No='" + SqlQuote(MainKey.Job_No.Trim().ToString()) + "' and  " +"BranchID ='" + SqlQuote(MainKey.BranchID.Trim()) + "'";
 
             DataRow[] CDRow = DBDataset.Tables[tmpDBTableName].Select(sSQLString);
 
@@ -158,9 +158,9 @@ namespace SolvoRio.IXNEDEX.CDSuite
                 else
                 {
                     // The data set may not hold the database row yet; then a new row is added
-                    // here, and the adapter will insert it even though the database has one.
-                    string sSQLString = "Job_No='" + CDSKey.Job_No.Trim().ToString() + "' and  " +
-                                        "BranchID ='" + CDSKey.BranchID.Trim() + "'";
+                    // here and marked modified, so the adapter updates the database's row.
+                    string sSQLString = "Job_No='" + SqlQuote(CDSKey.Job_No.Trim().ToString()) + "' and  " +
+                                        "BranchID ='" + SqlQuote(CDSKey.BranchID.Trim()) + "'";
 
                     DataRow[] CDRow = DBDataset.Tables[DBTableName].Select(sSQLString);
 
@@ -174,6 +174,8 @@ namespace SolvoRio.IXNEDEX.CDSuite
                         dr = DBDataset.Tables[DBTableName].NewRow();
                         SaveTableRow(dr, FieldName_Info);
                         DBDataset.Tables[DBTableName].Rows.Add(dr);
+                        dr.AcceptChanges();
+                        dr.SetModified();
                     }
 
                 }

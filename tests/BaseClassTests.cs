@@ -213,7 +213,9 @@ namespace CDSuite.Tests
             Assert.False(warehouses.CheckRecordExist(key, Database.Access()));
             Assert.True(warehouses.SaveRecord_DBAdapter(key, ref ds, Database.Access(), warehouse));
             warehouse.Code = "W0002";
-            Assert.True(warehouses.SaveRecord_DBAdapter(key, ref ds, Database.Access(), warehouse));
+            DataSet other = Database.Load("TestWarehouse");
+            other.Tables["TestWarehouse"].Clear();
+            Assert.True(warehouses.SaveRecord_DBAdapter(key, ref other, Database.Access(), warehouse));
 
             Warehouse_BaseClass.FieldName found = warehouses.FetchRecord(key, Database.Load("TestWarehouse"));
             Assert.Equal("W0002", found.Code);
@@ -241,10 +243,15 @@ namespace CDSuite.Tests
             Assert.False(declarations.CheckRecordExist(key, Database.Access()));
             Assert.True(declarations.SaveRecord_DBAdapter(key, ref ds, Database.Access(), declaration));
             Assert.True(declarations.CheckRecordExist(key, Database.Access()));
+            declaration.GE_RefNo = "GE/2024/12";
+            DataSet other = Database.Load("TestDeclType");
+            other.Tables["TestDeclType"].Clear();
+            Assert.True(declarations.SaveRecord_DBAdapter(key, ref other, Database.Access(), declaration));
 
             DeclarationType_BaseClass.FieldName found = declarations.FetchRecord(key, Database.Load("TestDeclType"));
             Assert.True(found.With_GE);
-            Assert.Equal("GE/2024/11", found.GE_RefNo);
+            Assert.Equal("GE/2024/12", found.GE_RefNo);
+            Assert.Single(Database.Rows("TestDeclType", "DT01"));
 
             ds.Tables["TestDeclType"].Select("Job_No = 'DT01'").Single().Delete();
             Assert.True(declarations.DeleteRecords(key, ds, Database.Access()));
@@ -264,9 +271,16 @@ namespace CDSuite.Tests
             invoice.Incoterm = "FOB";
             Assert.True(invoices.SaveRecord_DBAdapter(Key("CD9CargoDetails", "CV01"), ref ds, Database.Access(), invoice));
 
-            CargoInvoice_CDSBaseClass.FieldName found = invoices.FetchRecord(Key("TestOtherTable", "CV01"), Database.Load("CD9CargoDetails"));
+            // Another form's invoice table in the same DataSet is read when the key names it.
+            DataSet fresh = Database.Load("CD9CargoDetails");
+            DataTable k1Invoices = fresh.Tables["CD9CargoDetails"].Copy();
+            k1Invoices.TableName = "CD1CargoDetails";
+            k1Invoices.Select("Job_No = 'CV01'").Single()["Invoice_No"] = "K1-INV-55";
+            fresh.Tables.Add(k1Invoices);
+            CargoInvoice_CDSBaseClass.FieldName found = invoices.FetchRecord(Key("CD9CargoDetails", "CV01"), fresh);
             Assert.Equal("INV-55", found.Invoice_No);
             Assert.Equal(15250.75m, found.Invoice_Value);
+            Assert.Equal("K1-INV-55", invoices.FetchRecord(Key("CD1CargoDetails", "CV01"), fresh).Invoice_No);
         }
     }
 }

@@ -1,5 +1,6 @@
 using System;
 using System.Data;
+using System.Linq;
 using SolvoRio.IXNEDEX.CDSuite;
 using SolvoRio.IXNEDEX.CDSuite.DBUpdate;
 using SolvoRio.Library.DBComponents;
@@ -19,19 +20,21 @@ namespace CDSuite.Tests
             container.BranchID = "B1";
             container.Job_No = "EQ01";
             container.CTNo = "O'NEIL1";
-            bool existed = true, exists = false, saved = false;
+            bool existed = true, exists = false, saved = false, edited = false;
 
             var boxes = Database.ClosingBoxes(() =>
             {
                 existed = containers.CheckRecordExist(key, Database.Access());
                 saved = containers.SaveRecord_DBAdapter(key, ref ds, Database.Access(), container);
                 exists = containers.CheckRecordExist(key, Database.Access());
+                container.CTStatus = "6";
+                edited = containers.SaveRecord_DBAdapter(key, ref ds, Database.Access(), container);
             });
 
             Assert.Empty(boxes);
             Assert.False(existed);
-            Assert.True(saved);
-            Assert.True(exists);
+            Assert.True(saved && exists && edited);
+            Assert.Equal("6", containers.UpdateFieldName(Database.Rows("CD1Container", "EQ01").Single()).CTStatus);
         }
 
         [Fact]

@@ -87,7 +87,10 @@ namespace CDSuite.Tests
             var cds = new CDS_DBUpdate();
             DataSet ds = Database.Load("CD1JobTrader");
             FieldName_TPartner partner = Database.Partner("BP01", "2", "PACIFIC EXPORTS");
+            FieldName_TPartner otherBranch = Database.Partner("BP01", "2", "ATLANTIC EXPORTS");
+            otherBranch.BranchID = "B2";
             Assert.True(cds.SaveRecord_BusinessPartner("NEW", ref ds, Database.Access(), "CD1JobTrader", partner));
+            Assert.True(cds.SaveRecord_BusinessPartner("NEW", ref ds, Database.Access(), "CD1JobTrader", otherBranch));
             partner.Name = "PACIFIC EXPORTS LTD";
             Assert.True(cds.SaveRecord_BusinessPartner("EDIT", ref ds, Database.Access(), "CD1JobTrader", partner));
 
@@ -95,9 +98,18 @@ namespace CDSuite.Tests
             Assert.Equal("PACIFIC EXPORTS LTD", found.Name);
             Assert.Equal("B1   ", found.BranchID);
 
-            ds.Tables["CD1JobTrader"].Select("Job_No = 'BP01'").Single().Delete();
+            // A type changed in the DataSet is sent with the pending changes.
+            DataRow row = ds.Tables["CD1JobTrader"].Select("Job_No = 'BP01' and BranchID = 'B1'").Single();
+            row["Type"] = "3";
+            bool sent = false;
+            var boxes = Database.ClosingBoxes(() => sent = cds.DeleteBPType_BusinessPartner(ds, Database.Access(), "CD1JobTrader"));
+            Assert.Empty(boxes);
+            Assert.True(sent);
+            Assert.Equal("PACIFIC EXPORTS LTD", cds.GetRecord_TPartnerInfo("3", Key(null, "BP01", null), Database.Load("CD1JobTrader"), "CD1JobTrader").Name);
+
+            row.Delete();
             Assert.True(cds.DeleteBPType_BusinessPartner(ds, Database.Access(), "CD1JobTrader"));
-            Assert.Empty(Database.Rows("CD1JobTrader", "BP01"));
+            Assert.Equal("ATLANTIC EXPORTS", Database.Rows("CD1JobTrader", "BP01").Single()["Name"].ToString().Trim());
         }
 
         [Fact]
@@ -147,8 +159,13 @@ namespace CDSuite.Tests
             Assert.Equal("W02", row["STATION"]);
             Assert.Equal(new DateTime(2024, 2, 29), row["DATE_Value"]);
 
-            ds.Tables["CD1SDocuments"].Select("Job_No = 'SD01'").Single().Delete();
+            DataRow loaded = ds.Tables["CD1SDocuments"].Select("Job_No = 'SD01'").Single();
+            loaded["STATION"] = "W03";
             Assert.True(cds.UpdateDBFS_SDocumentInfo("CD1SDocuments"));
+            Assert.Equal("W03", Database.Rows("CD1SDocuments", "SD01").Single()["STATION"]);
+
+            loaded.Delete();
+            Assert.True(cds.UpdateDBRecord_SDocumentInfo("DELETE", ref ds, Database.Access(), "CD1SDocuments", document));
             Assert.Empty(Database.Rows("CD1SDocuments", "SD01"));
         }
 
@@ -227,9 +244,26 @@ namespace CDSuite.Tests
             Assert.Equal(new[] { "PORT AGENCY", "123456-A", "AG0001" }, new[] { foundAgent.Name, foundAgent.ROC_No, foundAgent.Agent_Code });
             Assert.Equal(new[] { "OVERSEAS SUPPLY CO", "", "" }, new[] { foundOverseas.Name, foundOverseas.ROC_No, foundOverseas.Agent_Code });
 
-            foreach (DataRow row in ds.Tables["CD1JobTrader"].Select("Job_No = 'JT01'")) row.Delete();
+            // The same job and type under another branch is not touched when this one moves to another job.
+            Appl_MainKey otherKey = Key("CD1JobTrader", "JT01", "NEW", "2", "2");
+            otherKey.BranchID = "B2";
+            var otherBranch = overseas;
+            otherBranch.BranchID = "B2";
+            otherBranch.Name = "OTHER BRANCH SUPPLY";
+            Assert.True(traders.SaveRecord_DBAdapter(otherKey, ref ds, Database.Access(), otherBranch));
+            overseas.Job_No = "JT02";
+            bool moved = false;
+            var boxes = Database.ClosingBoxes(() => moved = traders.SaveRecord_DBAdapter(Key("CD1JobTrader", "JT01", "EDIT", "2"), ref ds, Database.Access(), overseas));
+            Assert.Empty(boxes);
+            Assert.True(moved);
+            fresh = Database.Load("CD1JobTrader");
+            Assert.Equal("OTHER BRANCH SUPPLY", traders.FetchRecord(otherKey, fresh).Name);
+            Assert.Equal("OVERSEAS SUPPLY CO", traders.FetchRecord(Key("CD1JobTrader", "JT02", null, null, "2"), fresh).Name);
+
+            foreach (DataRow row in ds.Tables["CD1JobTrader"].Select("Job_No in ('JT01', 'JT02')")) row.Delete();
             Assert.True(traders.DeleteRecords(ds, Database.Access(), "CD1JobTrader"));
             Assert.Empty(Database.Rows("CD1JobTrader", "JT01"));
+            Assert.Empty(Database.Rows("CD1JobTrader", "JT02"));
         }
 
         [Fact]
@@ -250,6 +284,14 @@ namespace CDSuite.Tests
             container.CTStatus = "6";
             Assert.True(containers.SaveRecord_DBAdapter(key, ref ds, Database.Access(), container));
             Assert.Equal("6", containers.UpdateFieldName(Database.Rows("CD1Container", "JC01").Single()).CTStatus);
+
+            container.CTNo = "TGHU7654322";
+            bool renamed = false;
+            var boxes = Database.ClosingBoxes(() => renamed = containers.SaveRecord_DBAdapter(key, ref ds, Database.Access(), container));
+            Assert.Empty(boxes);
+            Assert.True(renamed);
+            Assert.Equal("TGHU7654322", containers.UpdateFieldName(Database.Rows("CD1Container", "JC01").Single()).CTNo);
+            key.TableKey1 = "TGHU7654322";
 
             ds.Tables["CD1Container"].Select("Job_No = 'JC01'").Single().Delete();
             Assert.True(containers.DeleteRecords_DBAdapter(key, ref ds, Database.Access()));
@@ -272,12 +314,23 @@ namespace CDSuite.Tests
             Assert.True(documents.SaveRecord_DBAdapter(key, ref ds, Database.Access(), document));
             Assert.True(documents.CheckRecordExist(key, Database.Access()));
 
+            // Saved from a DataSet that does not hold the row, the database's row is updated.
             document.Station = "PKL";
-            Assert.True(documents.SaveRecord_DBAdapter(key, ref ds, Database.Access(), document));
+            DataSet other = Database.Load("CD1SDocuments");
+            other.Tables["CD1SDocuments"].Clear();
+            Assert.True(documents.SaveRecord_DBAdapter(key, ref other, Database.Access(), document));
             JobSDocument_BaseClass.FieldName read = documents.UpdateFieldName(Database.Rows("CD1SDocuments", "JS01").Single());
             Assert.Equal("PKL", read.Station);
             Assert.Equal("O", read.Doc_Type);
             Assert.Equal(GlobalParameter.DefaultDate, read.Doc_Date);
+
+            document.Ref_No = "CO-890";
+            bool renamed = false;
+            var boxes = Database.ClosingBoxes(() => renamed = documents.SaveRecord_DBAdapter(key, ref ds, Database.Access(), document));
+            Assert.Empty(boxes);
+            Assert.True(renamed);
+            Assert.Equal("CO-890", documents.UpdateFieldName(Database.Rows("CD1SDocuments", "JS01").Single()).Ref_No);
+            key.TableKey1 = "CO-890";
 
             ds.Tables["CD1SDocuments"].Select("Job_No = 'JS01'").Single().Delete();
             Assert.True(documents.DeleteRecords_DBAdapter(key, ref ds, Database.Access()));
