@@ -266,25 +266,25 @@ namespace SolvoRio.IXNEDEX.CDSuite
 			
 			// Sizes are fixed Char widths; for example a 35-character REF_NO fits, longer text
 			// fails or is cut off by the server.
-			cmd.Parameters.Add (new SqlParameter("@BranchID", (SqlDbType)SqlDbType.Char, 3, "BranchID"));
-			cmd.Parameters.Add (new SqlParameter("@Job_No", (SqlDbType)SqlDbType.Char, 10, "Job_No"));
+			cmd.Parameters.Add (new SqlParameter("@BranchID", SqlDbType.Char, 3, "BranchID"));
+			cmd.Parameters.Add (new SqlParameter("@Job_No", SqlDbType.Char, 10, "Job_No"));
 			
-			cmd.Parameters.Add (new SqlParameter("@CODE", (SqlDbType)SqlDbType.Char, 3, "CODE"));
-			cmd.Parameters.Add (new SqlParameter("@DOC_Type", (SqlDbType)SqlDbType.Char, 1, "DOC_Type"));
+			cmd.Parameters.Add (new SqlParameter("@CODE", SqlDbType.Char, 3, "CODE"));
+			cmd.Parameters.Add (new SqlParameter("@DOC_Type", SqlDbType.Char, 1, "DOC_Type"));
 			
-			cmd.Parameters.Add (new SqlParameter("@DATE_TYPE", (SqlDbType)SqlDbType.Char, 1, "DATE_TYPE"));
+			cmd.Parameters.Add (new SqlParameter("@DATE_TYPE", SqlDbType.Char, 1, "DATE_TYPE"));
 			// SQL Server DateTime cannot hold dates before 1753, so the default date must lie in
 			// that range.
-			cmd.Parameters.Add (new SqlParameter("@Date_Value", (SqlDbType)SqlDbType.DateTime, 8, "Date_Value"));
+			cmd.Parameters.Add (new SqlParameter("@Date_Value", SqlDbType.DateTime, 8, "Date_Value"));
 			
-			cmd.Parameters.Add (new SqlParameter("@STATION", (SqlDbType)SqlDbType.Char, 3, "STATION"));
-			cmd.Parameters.Add (new SqlParameter("@REF_NO", (SqlDbType)SqlDbType.Char, 35, "REF_NO"));
+			cmd.Parameters.Add (new SqlParameter("@STATION", SqlDbType.Char, 3, "STATION"));
+			cmd.Parameters.Add (new SqlParameter("@REF_NO", SqlDbType.Char, 35, "REF_NO"));
 			
-			cmd.Parameters.Add (new SqlParameter("@OriginalJob_No", (SqlDbType)SqlDbType.Char, 10, "Job_No")).SourceVersion = DataRowVersion.Original;
-			cmd.Parameters.Add (new SqlParameter("@OriginalBranchID", (SqlDbType)SqlDbType.Char, 3, "BranchID")).SourceVersion = DataRowVersion.Original;
+			cmd.Parameters.Add (new SqlParameter("@OriginalJob_No", SqlDbType.Char, 10, "Job_No")).SourceVersion = DataRowVersion.Original;
+			cmd.Parameters.Add (new SqlParameter("@OriginalBranchID", SqlDbType.Char, 3, "BranchID")).SourceVersion = DataRowVersion.Original;
 			
-			cmd.Parameters.Add (new SqlParameter("@OriginalCode", (SqlDbType)SqlDbType.Char, 3, "CODE")).SourceVersion = DataRowVersion.Original;
-			cmd.Parameters.Add (new SqlParameter("@OriginalRef_No", (SqlDbType)SqlDbType.Char, 35, "REF_NO")).SourceVersion = DataRowVersion.Original;
+			cmd.Parameters.Add (new SqlParameter("@OriginalCode", SqlDbType.Char, 3, "CODE")).SourceVersion = DataRowVersion.Original;
+			cmd.Parameters.Add (new SqlParameter("@OriginalRef_No", SqlDbType.Char, 35, "REF_NO")).SourceVersion = DataRowVersion.Original;
 		}
 			
 			

@@ -153,27 +153,27 @@ namespace SolvoRio.IXNEDEX.CDSuite
 
         private void SaveTableRow(DataRow dr, ShipmentPort_BaseClass.FieldName ShipmentInfo)
         {
-            dr["BRANCHID"] = (string)ShipmentInfo.BranchID.ToString().Trim();
-            dr["JOB_NO"] = (string)ShipmentInfo.Job_No.ToString().Trim();
-            dr["T_OPERATOR"] = (string)ShipmentInfo.Port_Operator.ToString().Trim();
-            dr["SCN_NO"] = (string)ShipmentInfo.SCN_No.ToString().Trim();
-            dr["SCHDETA_DATE"] = (DateTime)ShipmentInfo.SchdETA_Date;
-            dr["VESSEL_ID"] = (string)ShipmentInfo.VesselID.ToString().Trim();
-            dr["VOYAGE_NO"] = (string)ShipmentInfo.VoyageNo.ToString().Trim();
-            dr["UCN_NO"] = (string)ShipmentInfo.UNC_No.ToString().Trim();
-            dr["SHIPPING_AGENT"] = (string)ShipmentInfo.ShippingAgent.ToString().Trim();
-            dr["MENIFEST_NO"] = (string)ShipmentInfo.ManifestNo.ToString().Trim();
-            dr["BOOK_REFNo1"] = (string)ShipmentInfo.Master_BL_AWB.ToString().Trim();
-            dr["BOOK_REFNo2"] = (string)ShipmentInfo.House_BL_AWB.ToString().Trim();
-            dr["Discharge_PORT"] = (string)ShipmentInfo.Discharge_Port.ToString().Trim();
-            dr["EXIT_PORT"] = (string)ShipmentInfo.Load_Port.ToString().Trim();
-            dr["VIA_PORT"] = (string)ShipmentInfo.Via_Port.ToString().Trim();
-            dr["DIRECT_ENTRY"] = (string)ShipmentInfo.Direct_Entry.ToString().Trim();
-            dr["COLOAD_AWB"] = (string)ShipmentInfo.AWB_Coload.ToString().Trim();
-            dr["Marking"] = (string)ShipmentInfo.Marking.ToString();
+            dr["BRANCHID"] = ShipmentInfo.BranchID.ToString().Trim();
+            dr["JOB_NO"] = ShipmentInfo.Job_No.ToString().Trim();
+            dr["T_OPERATOR"] = ShipmentInfo.Port_Operator.ToString().Trim();
+            dr["SCN_NO"] = ShipmentInfo.SCN_No.ToString().Trim();
+            dr["SCHDETA_DATE"] = ShipmentInfo.SchdETA_Date;
+            dr["VESSEL_ID"] = ShipmentInfo.VesselID.ToString().Trim();
+            dr["VOYAGE_NO"] = ShipmentInfo.VoyageNo.ToString().Trim();
+            dr["UCN_NO"] = ShipmentInfo.UNC_No.ToString().Trim();
+            dr["SHIPPING_AGENT"] = ShipmentInfo.ShippingAgent.ToString().Trim();
+            dr["MENIFEST_NO"] = ShipmentInfo.ManifestNo.ToString().Trim();
+            dr["BOOK_REFNo1"] = ShipmentInfo.Master_BL_AWB.ToString().Trim();
+            dr["BOOK_REFNo2"] = ShipmentInfo.House_BL_AWB.ToString().Trim();
+            dr["Discharge_PORT"] = ShipmentInfo.Discharge_Port.ToString().Trim();
+            dr["EXIT_PORT"] = ShipmentInfo.Load_Port.ToString().Trim();
+            dr["VIA_PORT"] = ShipmentInfo.Via_Port.ToString().Trim();
+            dr["DIRECT_ENTRY"] = ShipmentInfo.Direct_Entry.ToString().Trim();
+            dr["COLOAD_AWB"] = ShipmentInfo.AWB_Coload.ToString().Trim();
+            dr["Marking"] = ShipmentInfo.Marking.ToString();
             // OCEAN_BL gets the same Master_BL_AWB value as BOOK_REFNo1, but untrimmed, so a later
             // read of OCEAN_BL returns any padding it kept.
-            dr["OCEAN_BL"] = (string)ShipmentInfo.Master_BL_AWB.ToString();
+            dr["OCEAN_BL"] = ShipmentInfo.Master_BL_AWB.ToString();
 
         }
 
