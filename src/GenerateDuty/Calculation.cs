@@ -91,12 +91,10 @@ namespace SolvoRio.IXNEDEX.CDSuite.GenerateDuty
             ref double dWorkINS,ref double dWorkFOB,ref double dWorkCIF,
             ref double dWorkFOM,ref double dWorkFRT,ref double dWorkPort,ref double dWorkOther) 
 		{
-            double value = 0;
 			switch(Incoterm)
 			{
 				case "CIF":
-					value=Total_Invoice * Invoice_Ex_Rate;
-                    WorkCIF = value;
+                    WorkCIF = Total_Invoice * Invoice_Ex_Rate;
                     if (Freight_Percent)
                     {
                         // Percentage freight takes Freight_Charges as a percent of the invoice
@@ -125,8 +123,7 @@ namespace SolvoRio.IXNEDEX.CDSuite.GenerateDuty
 					WorkFOM= WorkCIF +WorkOther+WorkPort;
 					break;
 				case "CFR": case "CNF":
-					value=Total_Invoice * Invoice_Ex_Rate;
-                    WorkCIF = value;
+                    WorkCIF = Total_Invoice * Invoice_Ex_Rate;
                     if (Freight_Percent)
                     {
                         WorkFRT = Freight_Charges * WorkCIF / 100;
@@ -154,8 +151,7 @@ namespace SolvoRio.IXNEDEX.CDSuite.GenerateDuty
 					WorkFOM= WorkCIF +WorkOther+WorkPort;
 					break;
 				case "CNI":
-                    value=Total_Invoice * Invoice_Ex_Rate;
-                    WorkCIF = value;
+                    WorkCIF = Total_Invoice * Invoice_Ex_Rate;
                     if (Freight_Percent)
                     {
                         WorkFRT = Freight_Charges * WorkCIF / 100;
