@@ -798,7 +798,7 @@ namespace SolvoRio.IXNEDEX.CDSuite
 
                 try
                 {
-                    #region  "Update Container info into DataRow"
+                    #region  "Update Vehicle info into DataRow"
 
                     if (EntryMode == "NEW")
                     {
@@ -1031,7 +1031,7 @@ namespace SolvoRio.IXNEDEX.CDSuite
 
                 try
                 {
-                    #region  "Update Container info into DataRow"
+                    #region  "Update Item Code info into DataRow"
 
                     if (EntryMode == "NEW")
                     {

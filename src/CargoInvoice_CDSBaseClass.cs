@@ -136,7 +136,7 @@ namespace SolvoRio.IXNEDEX.CDSuite
 				}	
 				
 				// ---- Update Dataset to DB	
-				if (UpdateAdapter_BPType(DBTableName)==false)	{
+				if (UpdateAdapter_DBType(DBTableName)==false)	{
 					funcResult = false;
 				}
 				else {
@@ -152,7 +152,7 @@ namespace SolvoRio.IXNEDEX.CDSuite
 
 
 		
-		private bool UpdateAdapter_BPType(string DBTableName) {
+		private bool UpdateAdapter_DBType(string DBTableName) {
 			bool funcResult = false;
 			try {
 				// Set_MSSQLString must run first; the commands copy the shared SQL strings at the

@@ -263,7 +263,7 @@ namespace SolvoRio.IXNEDEX.CDSuite
 
         public abstract FieldName Update_FieldName(DataRow dr);
         public abstract void Set_MSSQLString(string DBTableName);
-        public abstract void SaveTableRow(DataRow dr, FieldName Warehouse_Info);
+        public abstract void SaveTableRow(DataRow dr, FieldName DeclarationType_Info);
         public abstract void SetSQLParameter_DBAdapter(ref SqlCommand cmd, DBMethods DBAccess);
 
 

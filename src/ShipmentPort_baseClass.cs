@@ -223,7 +223,7 @@ namespace SolvoRio.IXNEDEX.CDSuite
 
                 // A false return here means the adapter failed; the row changes stay in the data
                 // set either way, and the error was already shown to the user.
-                if (!UpdateAdapter_BPType(DBTableName))
+                if (!UpdateAdapter_DBType(DBTableName))
                 {
                     Result = false;
                 }
@@ -242,7 +242,7 @@ namespace SolvoRio.IXNEDEX.CDSuite
             return Result;
         }
 
-        private bool UpdateAdapter_BPType(string DBTableName)
+        private bool UpdateAdapter_DBType(string DBTableName)
         {
             bool Result = false;
 

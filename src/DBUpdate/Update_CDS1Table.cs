@@ -205,7 +205,7 @@ namespace SolvoRio.IXNEDEX.CDSuite.DBUpdate
 		/// <summary>
 		/// Same save flow as the job header, applied to the invoice details table in DBDataset.
 		/// </summary>
-		private bool UpdateBPType_CargoInvoiceDetails(string DBTableName)
+		private bool UpdateDBType_CargoInvoiceDetails(string DBTableName)
 		{
 			bool RunResult= false;	
 			try
@@ -338,7 +338,7 @@ namespace SolvoRio.IXNEDEX.CDSuite.DBUpdate
 		/// <summary>
 		/// Same save flow as the job header, applied to the shipment details table in DBDataset.
 		/// </summary>
-		private bool UpdateBPType_ShipmentDetails(string DBTableName)
+		private bool UpdateDBType_ShipmentDetails(string DBTableName)
 		{
 			bool RunResult= false;	
 			try
@@ -630,7 +630,7 @@ namespace SolvoRio.IXNEDEX.CDSuite.DBUpdate
                 
                 // The failure message for the adapter is shown inside this call, which then
                 // returns false.
-                RunResult = UpdateBPType_CargoItemsDetails(DBTableName);
+                RunResult = UpdateDBType_CargoItemsDetails(DBTableName);
 				if (!RunResult)
 				{
 					RunResult = false;
@@ -651,7 +651,7 @@ namespace SolvoRio.IXNEDEX.CDSuite.DBUpdate
         /// <summary>
         /// Same save flow as the job header, applied to the cargo item table given by name.
         /// </summary>
-        private bool UpdateBPType_CargoItemsDetails(string DBTableName)
+        private bool UpdateDBType_CargoItemsDetails(string DBTableName)
 		{
 			bool RunResult= false;	
 			try
