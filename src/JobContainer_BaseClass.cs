@@ -48,14 +48,14 @@ namespace SolvoRio.IXNEDEX.CDSuite
         public FieldName Init_FieldName()
         {
 
-            FieldName f1 = new FieldName();
-            f1.BranchID = "";
-            f1.Job_No = "";
-            f1.CTNo = "";
-            f1.CTSize = "";
-            f1.CTStatus = "";
-            f1.CTType = "";
-            return f1;
+            FieldName ContainerInfo = new FieldName();
+            ContainerInfo.BranchID = "";
+            ContainerInfo.Job_No = "";
+            ContainerInfo.CTNo = "";
+            ContainerInfo.CTSize = "";
+            ContainerInfo.CTStatus = "";
+            ContainerInfo.CTType = "";
+            return ContainerInfo;
         }
 
         #endregion
@@ -66,16 +66,16 @@ namespace SolvoRio.IXNEDEX.CDSuite
         /// </summary>
         public FieldName UpdateFieldName(DataRow dr)
         {
-            FieldName f1 = new FieldName();
+            FieldName ContainerInfo = new FieldName();
 
-            f1.BranchID = dr["BranchID"].ToString().Trim();
-            f1.Job_No = dr["Job_No"].ToString().Trim();
-            f1.CTNo = dr["CT_NO"].ToString().Trim();
-            f1.CTSize = dr["CT_SIZE"].ToString().Trim();
-            f1.CTStatus = dr["CT_STATUS"].ToString().Trim();
-            f1.CTType = dr["CT_TYPE"].ToString().Trim();
+            ContainerInfo.BranchID = dr["BranchID"].ToString().Trim();
+            ContainerInfo.Job_No = dr["Job_No"].ToString().Trim();
+            ContainerInfo.CTNo = dr["CT_NO"].ToString().Trim();
+            ContainerInfo.CTSize = dr["CT_SIZE"].ToString().Trim();
+            ContainerInfo.CTStatus = dr["CT_STATUS"].ToString().Trim();
+            ContainerInfo.CTType = dr["CT_TYPE"].ToString().Trim();
 
-            return f1;
+            return ContainerInfo;
 
         }
 

@@ -54,18 +54,18 @@ namespace SolvoRio.IXNEDEX.CDSuite
         public FieldName Init_FieldName()
         {
 
-            FieldName f1 = new FieldName();
-            f1.BranchID = "";
-            f1.Job_No = "";
-            f1.Open_Date = GlobalParameter.DefaultDate;
-            f1.Trx_Type = "";
-            f1.Transport_Mode = "";
-            f1.Shipment_Type = "";
-            f1.Shipment_Date = GlobalParameter.DefaultDate;
-            f1.LT_Code = "";
-            f1.OT_Code = "";
-            f1.Applicant = "";            
-            return f1;
+            FieldName JobHeader_Info = new FieldName();
+            JobHeader_Info.BranchID = "";
+            JobHeader_Info.Job_No = "";
+            JobHeader_Info.Open_Date = GlobalParameter.DefaultDate;
+            JobHeader_Info.Trx_Type = "";
+            JobHeader_Info.Transport_Mode = "";
+            JobHeader_Info.Shipment_Type = "";
+            JobHeader_Info.Shipment_Date = GlobalParameter.DefaultDate;
+            JobHeader_Info.LT_Code = "";
+            JobHeader_Info.OT_Code = "";
+            JobHeader_Info.Applicant = "";            
+            return JobHeader_Info;
         }
         #endregion       
         

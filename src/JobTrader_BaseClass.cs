@@ -57,18 +57,18 @@ namespace SolvoRio.IXNEDEX.CDSuite
         private FieldName Init_FieldName()
         {
 
-            FieldName f1 = new FieldName();
-            f1.Job_No = "";
-            f1.BranchID = "";
-            f1.Name = "";
-            f1.BP_Type = "";
-            f1.Address1 = "";
-            f1.Address2 = "";
-            f1.Address3 = "";
-            f1.ROC_No = "";
-            f1.Org_Type = "";
-            f1.Agent_Code = "";
-            return f1;
+            FieldName JobTrader_Info = new FieldName();
+            JobTrader_Info.Job_No = "";
+            JobTrader_Info.BranchID = "";
+            JobTrader_Info.Name = "";
+            JobTrader_Info.BP_Type = "";
+            JobTrader_Info.Address1 = "";
+            JobTrader_Info.Address2 = "";
+            JobTrader_Info.Address3 = "";
+            JobTrader_Info.ROC_No = "";
+            JobTrader_Info.Org_Type = "";
+            JobTrader_Info.Agent_Code = "";
+            return JobTrader_Info;
         }
 
         #endregion
